@@ -15,7 +15,7 @@ public abstract class Scene
         Engine.Reset ();
     }
 
-    protected static GameObject Make (string name, GameObject parent = null, params Type[] components)
+    public static GameObject Make (string name, GameObject parent = null, params Type[] components)
     {
         var made = new GameObject (name, components);
         if (parent != null)
@@ -24,7 +24,7 @@ public abstract class Scene
     }
 
     // A UI object showing the sprite at that Resources path.
-    protected static GameObject Picture (string name, string sprite, GameObject parent = null)
+    public static GameObject Picture (string name, string sprite, GameObject parent = null)
     {
         var made = Make (name, parent, typeof (RectTransform), typeof (Image));
         made.GetComponent<Image> ().sprite = Resources.Load<Sprite> (sprite);
@@ -32,19 +32,19 @@ public abstract class Scene
     }
 
     // A UI object whose first child holds the text.
-    protected static GameObject Labelled (string name, string text, GameObject parent = null)
+    public static GameObject Labelled (string name, string text, GameObject parent = null)
     {
         var made = Make (name, parent, typeof (RectTransform), typeof (Image));
         Make (name + "Text", made, typeof (Text)).GetComponent<Text> ().text = text;
         return made;
     }
 
-    protected static string Sprite (GameObject shown)
+    public static string Sprite (GameObject shown)
     {
         return shown.GetComponent<Image> ().sprite.name;
     }
 
-    protected static string Text (GameObject shown, int child = 0)
+    public static string Text (GameObject shown, int child = 0)
     {
         return shown.transform.GetChild (child).GetComponent<Text> ().text;
     }
