@@ -72,7 +72,7 @@ public class Gameplay
                 Make ("Part" + i, body, typeof (MeshRenderer));
             Make ("Intro", farmTrucks[t], typeof (Animation));
 
-            targets[t] = Make ("Truck" + (t + 1), null, typeof (Rigidbody), typeof (PlayerLife));
+            targets[t] = Make ("Truck" + (t + 1), null, typeof (Rigidbody), typeof (PlayerLife), typeof (VehiclePhysics));
             targets[t].tag = "car";
             targets[t].GetComponent<PlayerLife> ().lifeBar = lifeBar;
             for (int i = 0; i < 8; i++)
