@@ -64,9 +64,19 @@ public class GameControls : MonoBehaviour {
 	//storage capacity dialog
 	public GameObject storageDialog;
 
+	void OnEnable () {
+		ConsoliAds.onRewardedVideoLoaded += OnRewardedVideoLoaded;
+		ConsoliAds.onRewardedVideoCompleted += OnRewardedVideoComplete;
+	}
+
+	void OnDisable () {
+		ConsoliAds.onRewardedVideoLoaded -= OnRewardedVideoLoaded;
+		ConsoliAds.onRewardedVideoCompleted -= OnRewardedVideoComplete;
+	}
+
 	// Use this for initialization
 	void Awake () {
-
+		ConsoliAds.Instance.LoadRewarded (5);
 	}
 
 	void Start () {

@@ -12,11 +12,15 @@ public class Store : MonoBehaviour
     private void OnEnable()
     {
         InAppConsoli.onPurchaseSuccessfullEvent += OnSuccess;
+        ConsoliAds.onRewardedVideoLoaded += OnRewardedVideoLoaded;
+        ConsoliAds.onRewardedVideoCompleted += OnRewardedVideoComplete;
     }
 
     private void OnDisable()
     {
         InAppConsoli.onPurchaseSuccessfullEvent -= OnSuccess;
+        ConsoliAds.onRewardedVideoLoaded -= OnRewardedVideoLoaded;
+        ConsoliAds.onRewardedVideoCompleted -= OnRewardedVideoComplete;
     }
 
     void Awake()

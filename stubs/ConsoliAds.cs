@@ -1,5 +1,9 @@
 // Stand-in for the ConsoliAds ads plug-in: no ad is shown here, each call is logged. The slot
-// numbers are the ones the scripts pass, by name or as plain numbers.
+// numbers are the ones the scripts pass, by name or as plain numbers. A rewarded video is ready a
+// second after it is asked for, as a network load would be, and raises onRewardedVideoLoaded
+// then; showing a ready one raises onRewardedVideoCompleted.
+using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace ConsoliDLL
@@ -23,7 +27,19 @@ public static class RewardedStatus
 
 public class ConsoliAds
 {
+    const float LoadSeconds = 1;
+
     public static ConsoliAds Instance { get; private set; } = new ConsoliAds ();
+
+    public static event Action onRewardedVideoLoaded;
+    public static event Action onRewardedVideoCompleted;
+
+    readonly HashSet<int> readySlots = new HashSet<int> ();
+
+    static ConsoliAds ()
+    {
+        Engine.Resetting += () => Instance = new ConsoliAds ();
+    }
 
     public void ShowBanner (int slot)
     {
@@ -43,10 +59,24 @@ public class ConsoliAds
     public void LoadRewarded (int slot)
     {
         Debug.Log ("ConsoliAds: load rewarded video " + slot);
+        Engine.After (LoadSeconds, () =>
+        {
+            readySlots.Add (slot);
+            Debug.Log ("ConsoliAds: rewarded video " + slot + " loaded");
+            if (onRewardedVideoLoaded != null)
+                onRewardedVideoLoaded ();
+        });
     }
 
     public void ShowRewardedVideo (int slot)
     {
-        Debug.Log ("ConsoliAds: rewarded video " + slot + " (no ad shown)");
+        if (!readySlots.Remove (slot))
+        {
+            Debug.Log ("ConsoliAds: no rewarded video ready in " + slot);
+            return;
+        }
+        Debug.Log ("ConsoliAds: rewarded video " + slot + " played (no ad shown)");
+        if (onRewardedVideoCompleted != null)
+            onRewardedVideoCompleted ();
     }
 }
