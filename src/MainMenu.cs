@@ -82,6 +82,8 @@ public class MainMenu : MonoBehaviour
         staticCanvas = canvas;
         staticRewardGUI = rewardGUI;
         staticWeekendBonus = weekendBonus;
+
+        PushNotifications.Register (HandleNotification);
     }
 
     // Use this for initialization
