@@ -40,7 +40,7 @@ public class GameObjectives : MonoBehaviour {
     void EnableNextTask () {
         // This loop runs exactly once, for i equal to the task index at entry, so i + 1 below
         // always refers to the task just advanced to.
-        for (int i = currentTaskIndex; i <= currentTaskIndex; i++) {
+        for (int i = currentTaskIndex, last = currentTaskIndex; i <= last; i++) {
             if (currentTaskIndex < currentLevel.transform.childCount && currentLevel.transform.GetChild (i).gameObject.activeSelf == false) {
                 currentTaskIndex ++;
                 if(currentTaskIndex < currentLevel.transform.childCount){
