@@ -24,7 +24,7 @@ public class FailTests : Scene
         Crash (game.Truck, 6);
         Engine.Frame ();
         Assert.True (game.lifeDamage.activeSelf);
-        Assert.Equal (0, Application.loadedLevel);
+        Assert.Equal (6, Application.loadedLevel);
         Assert.NotEqual ("LevelFail", PlayerPrefs.GetString ("GameOver"));
 
         game.controls.OnLifeDamageResume ();
@@ -32,7 +32,28 @@ public class FailTests : Scene
         Assert.Equal ("X6", Text (game.lifeBar, 1));
         Assert.False (game.lifeDamage.activeSelf);
         Engine.Run (7);
-        Assert.Equal (0, Application.loadedLevel);
+        Assert.Equal (6, Application.loadedLevel);
+    }
+
+    [Fact]
+    public void TheReviveDialogCountsDownFromFiveThenFails ()
+    {
+        var game = new Gameplay ();
+        Engine.Run (1);
+        PlayerLife.totalLives = 0;
+        Engine.Frame ();
+        Assert.Equal ("5", Text (game.lifeDamage));
+        Engine.Run (5.5f);
+        Assert.Equal ("0", Text (game.lifeDamage));
+        Assert.Equal (6, Application.loadedLevel);
+        Engine.Run (1);
+        Assert.Equal ("LevelFail", PlayerPrefs.GetString ("GameOver"));
+        Assert.Equal (7, Application.loadedLevel);
+
+        Time.timeScale = 0;
+        game.controls.OnLifeDamageRestart ();
+        Assert.Equal (1, Time.timeScale);
+        Assert.Equal (7, Application.loadedLevel);
     }
 
     [Fact]
@@ -43,7 +64,7 @@ public class FailTests : Scene
         PlayerLife.totalLives = 0;
         Engine.Frame ();
         Assert.Equal ("LevelFail", PlayerPrefs.GetString ("GameOver"));
-        Assert.Equal (1, Application.loadedLevel);
+        Assert.Equal (7, Application.loadedLevel);
         Assert.False (game.lifeDamage.activeSelf);
     }
 }

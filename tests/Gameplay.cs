@@ -14,8 +14,10 @@ public class Gameplay
     public GameObject[] farmTrucks = new GameObject[2], targets = new GameObject[2], pumpkins = new GameObject[10];
     public Material[] materials = new Material[6];
 
+    // Loading opens the gameplay screen as level 6.
     public Gameplay (int truck = 1, string cash = "1000")
     {
+        Application.LoadLevel (6);
         PlayerPrefs.SetInt ("Truck", truck);
         PlayerPrefs.SetInt ("LevelID", 0);
         PlayerPrefs.SetString ("Cash", cash);

@@ -45,6 +45,7 @@ public class GameplayTests : Scene
         Assert.Equal ("COLLECT PUMPKIN FROM FARM.", text.text);
         Assert.Equal (26, text.fontSize);
         Assert.Contains ("Play Pumpkin on FarmCamera", Engine.records);
+        Assert.Equal ("Pumpkin", Sprite (game.objectiveDialog.transform.GetChild (4).gameObject));
 
         game.pumpkinTask.SetActive (false);
         Engine.Frame ();
@@ -54,7 +55,7 @@ public class GameplayTests : Scene
         Engine.Frame ();
         Engine.Frame ();
         Assert.Equal ("LevelComplete", PlayerPrefs.GetString ("GameOver"));
-        Assert.Equal (1, Application.loadedLevel);
+        Assert.Equal (7, Application.loadedLevel);
     }
 
     [Fact]
@@ -169,7 +170,7 @@ public class GameplayTests : Scene
 
     [Theory]
     [InlineData ("OnHome", 2)]
-    [InlineData ("OnRestart", 0)]
+    [InlineData ("OnRestart", 6)]
     public void HomeAndRestartLoadTheirLevelWithTimeRunning (string button, int level)
     {
         var game = new Gameplay ();

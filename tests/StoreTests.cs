@@ -9,6 +9,7 @@ public class StoreTests : Scene
     public StoreTests ()
     {
         PlayerPrefs.SetString ("Cash", "1000");
+        Application.LoadLevel (5);
         Make ("MainMenu");
         Make ("Back");
         var cashBar = Labelled ("CashBar", "");
@@ -31,5 +32,46 @@ public class StoreTests : Scene
         store.OnRewardedVideo ();
         Assert.Equal ("1100", PlayerPrefs.GetString ("Cash"));
         Assert.Equal ("RewardedVideo2", Sprite (rewardedVideo));
+    }
+
+    [Fact]
+    public void ThePacksAreCreditedOnlyWhilePaidAndUnlockAllTurnsOnceOwned ()
+    {
+        store.OnThousandBucks ("thousandbucks");
+        Engine.Frame ();
+        Assert.Equal ("1000", Text (GameObject.Find ("CashBar")));
+
+        IAPPlugin.PayForTest (true);
+        store.OnThousandBucks ("thousandbucks");
+        store.OnTwentyFiveHundredBucks ("twentyfivehundredbucks");
+        store.OnSixThousandBucks ("sixthousandbucks");
+        Engine.Frame ();
+        Assert.Equal ("10500", Text (GameObject.Find ("CashBar")));
+        Assert.Equal ("UnlockAll1", Sprite (store.unlockAll));
+        store.OnUnlockAll ("unlockall");
+        Engine.Frame ();
+        Assert.Equal (10, PlayerPrefs.GetInt ("UnlockedLevel"));
+        Assert.Equal ("UnlockAll2", Sprite (store.unlockAll));
+        PlayerPrefs.SetInt ("UnlockedLevel", 3);
+        store.OnUnlockAll ("unlockall");
+        Assert.Equal (3, PlayerPrefs.GetInt ("UnlockedLevel"));
+    }
+
+    [Fact]
+    public void MainMenuClosesTheCloudsThenLoadsTheMenu ()
+    {
+        store.OnMainMenu ();
+        Assert.True (store.cloudsClose.activeSelf);
+        Engine.Run (1.4f);
+        Assert.Equal (5, Application.loadedLevel);
+        Engine.Run (0.2f);
+        Assert.Equal (0, Application.loadedLevel);
+    }
+
+    [Fact]
+    public void BackGoesToTheScreenBefore ()
+    {
+        store.OnBack ();
+        Assert.Equal (4, Application.loadedLevel);
     }
 }
