@@ -1,6 +1,7 @@
 // The start: does the engine's part for the game's first screen. It builds the main menu's
 // objects as the engine would load them from the scene, adds MainMenu, runs about a second of
-// frames, holds Escape for a frame, clicks No, then clicks Play, and prints what the menu did.
+// frames, holds Escape for a frame, clicks No and runs a few frames, then clicks Play, and
+// prints what the menu did.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -52,7 +53,7 @@ static class Program
         Show ("after Escape", menu);
 
         menu.OnNo ();
-        Engine.Frame ();
+        Engine.Run (0.3f);
         Show ("after No", menu);
 
         menu.OnPlay ();

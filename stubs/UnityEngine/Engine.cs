@@ -21,6 +21,7 @@ namespace UnityEngine
 
         // Scaled time, which Time.timeScale holds at 0, and real time.
         internal static double clock, realtime;
+        // Frames begun so far: the current one during a frame, the last one between frames.
         internal static int frameCount;
 
         // What OpenURL, Quit, Vibrate, PlayOneShot, SetTrigger and Animation.Play did, in order.
@@ -33,6 +34,7 @@ namespace UnityEngine
         public static void Frame (float seconds = 0.02f)
         {
             Time.deltaTime = seconds * Time.timeScale;
+            frameCount++;
             Wake ();
             var scripts = Scripts ();
             foreach (var script in scripts)
@@ -58,7 +60,6 @@ namespace UnityEngine
                 TearDown (leaving.ToList ());
             clock += Time.deltaTime;
             realtime += seconds;
-            frameCount++;
         }
 
         // Runs frames for the given number of real seconds, the first and the last included.
