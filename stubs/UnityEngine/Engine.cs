@@ -48,7 +48,7 @@ namespace UnityEngine
             foreach (var script in scripts)
                 if (Running (script) && script.started)
                     Call (script, "Update");
-            foreach (var script in Scripts ())
+            foreach (var script in scripts)
                 if (!script.destroyed && script.gameObject.activeInHierarchy)
                     script.RunDue ();
             foreach (var due in later.Where (l => realtime + Epsilon >= l.Key).ToList ())

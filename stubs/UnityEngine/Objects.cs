@@ -19,6 +19,7 @@ namespace UnityEngine
             return exists != null && !exists.destroyed;
         }
 
+        // Components only: nothing here destroys a whole GameObject.
         public static void Destroy (Object obj)
         {
             if (obj is Component component)
