@@ -136,15 +136,7 @@ namespace UnityEngine
                     if (!script.loaded)
                         continue;
                     if (nowActive)
-                    {
-                        if (!script.awoken)
-                        {
-                            script.awoken = true;
-                            Call (script, "Awake");
-                        }
-                        if (script.enabled)
-                            Call (script, "OnEnable");
-                    }
+                        Activate (script);
                     else
                     {
                         if (script.awoken && script.enabled)
@@ -170,13 +162,13 @@ namespace UnityEngine
 
         static List<MonoBehaviour> Scripts ()
         {
-            return objects.ToList ().SelectMany (o => o.components.OfType<MonoBehaviour> ().ToList ()).ToList ();
+            return objects.SelectMany (o => o.components.OfType<MonoBehaviour> ()).ToList ();
         }
 
         static IEnumerable<GameObject> Subtree (GameObject root)
         {
             yield return root;
-            foreach (var child in root.transform.children.ToList ())
+            foreach (var child in root.transform.children)
             {
                 if (!child.gameObject.activeSelf)
                     continue;
@@ -192,14 +184,20 @@ namespace UnityEngine
             foreach (var script in waking)
                 script.loaded = true;
             foreach (var script in waking)
+                if (!script.destroyed && !script.awoken && script.gameObject.activeInHierarchy)
+                    Activate (script);
+        }
+
+        // Awake the first time its object is active, then OnEnable while the script is enabled.
+        static void Activate (MonoBehaviour script)
+        {
+            if (!script.awoken)
             {
-                if (script.destroyed || script.awoken || !script.gameObject.activeInHierarchy)
-                    continue;
                 script.awoken = true;
                 Call (script, "Awake");
-                if (script.enabled)
-                    Call (script, "OnEnable");
             }
+            if (script.enabled)
+                Call (script, "OnEnable");
         }
 
         static void TearDown (List<GameObject> scene)
