@@ -26,28 +26,32 @@ public class CollectItem : MonoBehaviour {
     GameObject finger;
     public static bool fingerAnimation;
     Animator stars;
-    GameObject whiteSparkles;
+    static GameObject whiteSparkles;
 
     public static int totalItems = 0, collectedItems = 0;
 
     /// <summary>
-    /// Every item instance runs this, so the shared static counters are zeroed again each time an
-    /// item starts. ResetCounters must come first: the level cases set only some targets and rely
-    /// on the reset to leave the others at 0, and the default case never sets totalItems.
+    /// GameObjectives runs this once, when the level's play begins, so the shared static counters
+    /// are zeroed and set before any item starts and keep their counts while later tasks start.
+    /// ResetCounters must come first: the level cases set only some targets and rely on the reset
+    /// to leave the others at 0, and the default case never sets totalItems. The sparkles are
+    /// found here, while still active, as each tap's sparkles hide themselves when their clip ends.
     /// </summary>
-    void Start() {
+    public static void BeginLevel() {
         ResetCounters();
         // The level comes from the "LevelID" PlayerPrefs key. Any ID outside 0..10 falls to the
         // default case, so every target is 0 and no tap collects anything.
         ItemsToBeCollected(PlayerPrefs.GetInt("LevelID"));
+        whiteSparkles = GameObject.Find("WhiteSparkles");
+    }
 
+    void Start() {
         // Loops a small punch rotation on the x axis so the item keeps wobbling to invite a tap.
         iTween.PunchRotation(gameObject, iTween.Hash("x", 10f, "time", 1, "delay", 0.3f, "looptype", "loop", "easetype", iTween.EaseType.easeOutQuad));
         
         // The hint finger is the eighth child of "Canvas", so reordering the Canvas children
         // changes which object gets hidden on a tap.
         finger = GameObject.Find("Canvas").transform.GetChild(7).gameObject;
-        whiteSparkles = GameObject.Find("WhiteSparkles");
     }
 
     void OnMouseDown() {
@@ -314,7 +318,7 @@ public class CollectItem : MonoBehaviour {
     /// Sets the per-product targets for a level. totalItems is the number of products with a
     /// nonzero target. For example, level 10 has every product except meat, which makes 7.
     /// </summary>
-    void ItemsToBeCollected(int levelID) {
+    static void ItemsToBeCollected(int levelID) {
         switch (levelID)
         {   
             case 0:
@@ -445,7 +449,7 @@ public class CollectItem : MonoBehaviour {
     /// Clears every count, target and cash value, plus the shared totals and the finger flag, so
     /// nothing carries over from a previous level because statics outlive scene loads.
     /// </summary>
-    void ResetCounters() {
+    static void ResetCounters() {
         pumpkinCounter = 0;
         totalPumpkin = 0;
         pumpkinCash = 0;

@@ -28,7 +28,6 @@ public class DeliverItem : MonoBehaviour {
 				// The drop-off hides itself, so it cannot trigger a second delivery.
 				gameObject.SetActive (false);
 				GameObject.Find ("VehicleCamera").GetComponent<AudioSource> ().PlayOneShot (carHorn);
-				deliverItems += 1;
 			}
 
 			if (mapCamera)
@@ -46,6 +45,8 @@ public class DeliverItem : MonoBehaviour {
 		if (tag.Contains ("Pumpkin") || tag.Contains ("Watermelon") || tag.Contains ("Carrot") || tag.Contains ("Cabbage") || tag.Contains ("Egg") || tag.Contains ("Milk") ||
 			tag.Contains ("Meat") || tag.Contains ("Corn")) {
 			orderBar.GetComponent<Image> ().sprite = Resources.Load <Sprite> ("2D/GamePlay/" + tag + "Order");
+			// Only produce drop-offs count as deliveries; Refuel and Repair stops do not.
+			deliverItems += 1;
 		} else {
 			orderBar.GetComponent<Image> ().sprite = Resources.Load <Sprite> ("2D/GamePlay/" + tag);
 		}

@@ -575,6 +575,8 @@ public class GameControls : MonoBehaviour {
 		if (!GameObject.Find ("LifeDamage") && !pauseMenu.activeSelf) {
 
 			orderBar.SetActive (false);
+			// The truck held at the drop-off drives again once its order card is closed.
+			GameObject.FindWithTag ("car").GetComponent<Rigidbody> ().isKinematic = false;
 			cashBar.SetActive (true);
 			// The order sprite's name decides which cargo boxes are hidden on the truck.
 			DeliverBoxes (orderBar.GetComponent<Image>().sprite.name);
@@ -591,6 +593,10 @@ public class GameControls : MonoBehaviour {
 			raysAnimation.SetActive (true);
 			raysAnimation.GetComponent<Image> ().enabled = true;
 			vehicleCamera.GetComponent<AudioSource> ().PlayOneShot (raysAnimation.GetComponent<AudioSource> ().clip);
+			// Once every produce type loaded on the truck is delivered, the drive task ends, and
+			// GameObjectives completes the level.
+			if (DeliverItem.deliverItems == CollectItem.collectedItems)
+				GameObject.Find ("DT").SetActive (false);
 
         }
 	}

@@ -8,6 +8,8 @@ public class GameObjectives : MonoBehaviour {
 
     void Start () {
         ResetTruckStats (PlayerPrefs.GetInt ("Truck"));
+        CollectItem.BeginLevel ();
+        DeliverItem.deliverItems = 0;
         GetSelectedLevel ();
         Debug.Log (TruckSelection.truckStorage);
     }

@@ -10,16 +10,17 @@ public class Gameplay
     public GameObjectives objectives;
     public GameObject manager, farmCamera, vehicleCamera, skip, cashBar, timeBar, lifeBar, itemBar, stars, finger;
     public GameObject instruction, pauseMenu, storageDialog, lifeDamage, objectiveDialog, orderBar, deliveredCash, rays;
-    public GameObject pumpkinTask, drive, dropOff;
+    public GameObject level, pumpkinTask, drive, dropOff;
     public GameObject[] farmTrucks = new GameObject[2], targets = new GameObject[2], pumpkins = new GameObject[10];
     public Material[] materials = new Material[6];
 
-    // Loading opens the gameplay screen as level 6.
-    public Gameplay (int truck = 1, string cash = "1000")
+    // Loading opens the gameplay screen as level 6. A later level ID puts empty levels before
+    // this one, so that it stands at its index.
+    public Gameplay (int truck = 1, string cash = "1000", int levelID = 0)
     {
         Application.LoadLevel (6);
         PlayerPrefs.SetInt ("Truck", truck);
-        PlayerPrefs.SetInt ("LevelID", 0);
+        PlayerPrefs.SetInt ("LevelID", levelID);
         PlayerPrefs.SetString ("Cash", cash);
         for (int i = 0; i < 6; i++)
             materials[i] = new Material { name = "Truck" + (i + 1) };
@@ -87,7 +88,9 @@ public class Gameplay
         }
 
         var levels = Make ("Levels");
-        var level = Make ("Level1", levels);
+        for (int i = 0; i < levelID; i++)
+            Make ("Level" + i, levels);
+        level = Make ("Level" + levelID, levels);
         pumpkinTask = Make ("Pumpkins", level);
         pumpkinTask.tag = "Pumpkin";
         for (int i = 0; i < 10; i++)

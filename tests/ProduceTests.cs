@@ -43,8 +43,7 @@ public class ProduceTests : Scene
     {
         CollectItem.totalMeat = CollectItem.totalItems = 9;
         PlayerPrefs.SetInt ("LevelID", level);
-        Item ("Pumpkin", Farm ("Pumpkin"));
-        Engine.Frame ();
+        CollectItem.BeginLevel ();
         Assert.Equal (new[] { pumpkin, watermelon, carrot, cabbage, corn, egg, milk, meat, items },
             new[] { CollectItem.totalPumpkin, CollectItem.totalWatermelon, CollectItem.totalCarrot, CollectItem.totalCabbage,
                 CollectItem.totalCorn, CollectItem.totalEgg, CollectItem.totalMilk, CollectItem.totalMeat, CollectItem.totalItems });
@@ -56,6 +55,7 @@ public class ProduceTests : Scene
         PlayerPrefs.SetInt ("LevelID", 2);
         var nest = Make ("EggNest", Farm ("Egg"));
         var egg = Item ("Egg", nest);
+        CollectItem.BeginLevel ();
         Engine.Frame ();
         egg.SendMessage ("OnMouseDown");
         Assert.Equal (4, CollectItem.eggCounter);
@@ -72,6 +72,7 @@ public class ProduceTests : Scene
         var carrots = Farm ("Carrot");
         var pumpkin = Item ("Pumpkin", Make ("Pumpkins"));
         Item ("Carrot", carrots);
+        CollectItem.BeginLevel ();
         Engine.Frame ();
         pumpkin.SendMessage ("OnMouseDown");
         Assert.Equal (0, CollectItem.pumpkinCounter);
