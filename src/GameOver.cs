@@ -45,8 +45,8 @@ public class GameOver : MonoBehaviour {
             particles.SetActive (true);
             audioSource.PlayOneShot (levelCompleteClip);
             // The next level unlocks only when the level just cleared is the highest one unlocked,
-            // so replaying an earlier level unlocks nothing.
-            if (PlayerPrefs.GetInt ("LevelID") == PlayerPrefs.GetInt ("UnlockedLevel"))
+            // so replaying an earlier level unlocks nothing, and level 10, the last, unlocks none.
+            if (PlayerPrefs.GetInt ("LevelID") == PlayerPrefs.GetInt ("UnlockedLevel") && PlayerPrefs.GetInt ("LevelID") < 10)
                 PlayerPrefs.SetInt ("UnlockedLevel", PlayerPrefs.GetInt ("UnlockedLevel") + 1);
             // Level 10 hides Next, which matches the unlock-all purchase setting UnlockedLevel to
             // 10.

@@ -108,8 +108,8 @@ public class TruckSelection : MonoBehaviour
                 GameObject.Find("Truck").transform.GetChild(1).gameObject.SetActive(true);
         }
 
-        ///////////Unlock
-        if (truckID <= PlayerPrefs.GetInt("UnlockedTruck") || GameObject.Find("Main Camera").GetComponent<Animation>().isPlaying)
+        ///////////Unlock, offered on the next locked truck only, as trucks unlock in order
+        if (truckID != PlayerPrefs.GetInt("UnlockedTruck") + 1 || GameObject.Find("Main Camera").GetComponent<Animation>().isPlaying)
         {
             GameObject.Find("Truck").transform.GetChild(2).gameObject.SetActive(false);
         }

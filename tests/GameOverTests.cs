@@ -44,10 +44,11 @@ public class GameOverTests : Scene
     }
 
     [Fact]
-    public void TheLastLevelHasNoNext ()
+    public void TheLastLevelHasNoNextAndUnlocksNoFurther ()
     {
         Load ("LevelComplete", 10, 10);
         Assert.False (next.activeSelf);
+        Assert.Equal (10, PlayerPrefs.GetInt ("UnlockedLevel"));
     }
 
     [Theory]

@@ -74,13 +74,23 @@ public class TruckSelectionTests : Scene
     }
 
     [Fact]
+    public void OnlyTheNextLockedTruckOffersUnlock ()
+    {
+        PlayerPrefs.SetInt ("UnlockedLevel", 7);
+        screen.OnRightArrow ();
+        screen.OnRightArrow ();
+        Engine.Run (1.1f);
+        Assert.True (Label (0));
+        Assert.False (Label (2));
+    }
+
+    [Fact]
     public void WithoutEnoughCashATruckStaysLocked ()
     {
         GameObject.Find ("CashBar").transform.GetChild (0).GetComponent<Text> ().text = "1000";
         screen.OnRightArrow ();
-        screen.OnRightArrow ();
         screen.onUnlock ();
-        Assert.Equal ("You don't have 30000 cash to\nunlock this truck.", Text (screen.dialog));
+        Assert.Equal ("You don't have 15000 cash to\nunlock this truck.", Text (screen.dialog));
         Assert.False (screen.dialog.transform.GetChild (2).gameObject.activeSelf);
         screen.onOk ();
         Assert.Equal (1, PlayerPrefs.GetInt ("UnlockedTruck"));
