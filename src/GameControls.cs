@@ -362,6 +362,7 @@ public class GameControls : MonoBehaviour {
 	//Function called when store button is selected for user to make purchases
 	public void OnStore(){
 		
+		Time.timeScale = 1;
 		Application.LoadLevel ("Store");
 	}
 

@@ -12,15 +12,6 @@ public class TimeCounter : MonoBehaviour
     void Start()
     {
         SetLevelTime();
-        string myText = timeText.text;
-        string[] splitStr = myText.Split(':');
-        minutesString = splitStr[0];
-        secondsString = splitStr[1];
-
-        if (!timeText.text.Contains("0:00"))
-        {
-            InvokeRepeating("Counter", 1f, 1f);
-        }
     }
 
     void Counter()
@@ -65,10 +56,21 @@ public class TimeCounter : MonoBehaviour
         }
     }
 
+    // Also called after a revive by time, so the count starts again from the level's time.
     public void SetLevelTime()
     {
         ResetTruckStats(PlayerPrefs.GetInt("Truck"));
         timeText.text = TruckSelection.truckFuel.ToString() + ":00";
+        string myText = timeText.text;
+        string[] splitStr = myText.Split(':');
+        minutesString = splitStr[0];
+        secondsString = splitStr[1];
+
+        CancelInvoke("Counter");
+        if (!timeText.text.Contains("0:00"))
+        {
+            InvokeRepeating("Counter", 1f, 1f);
+        }
     }
 
     void ResetTruckStats(int truckId)

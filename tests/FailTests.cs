@@ -35,6 +35,21 @@ public class FailTests : Scene
         Assert.Equal (6, Application.loadedLevel);
     }
 
+    // Resumed before or after the timer's next tick at 0:00, which cancels its repeat.
+    [Theory]
+    [InlineData (0.5f)]
+    [InlineData (2)]
+    public void AReviveByTimeCountsTheFuelDownAgainFromTheLevelsTime (float wait)
+    {
+        var game = new Gameplay ();
+        Engine.Run (300 + wait, 0.25f);
+        Assert.True (game.lifeDamage.activeSelf);
+        game.controls.OnLifeDamageResume ();
+        Assert.Equal ("5:00", Text (game.timeBar));
+        Engine.Run (10);
+        Assert.Equal ("4:50", Text (game.timeBar));
+    }
+
     [Fact]
     public void TheReviveDialogCountsDownFromFiveThenFails ()
     {

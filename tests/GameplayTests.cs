@@ -179,7 +179,16 @@ public class GameplayTests : Scene
         typeof (GameControls).GetMethod (button).Invoke (game.controls, null);
         Assert.Equal (1, Time.timeScale);
         Assert.Equal (level, Application.loadedLevel);
+    }
+
+    [Fact]
+    public void TheStoreFromThePauseMenuOpensWithTimeRunning ()
+    {
+        var game = new Gameplay ();
+        Engine.Frame ();
+        game.controls.OnPause ();
         game.controls.OnStore ();
+        Assert.Equal (1, Time.timeScale);
         Assert.Equal ("Store", Application.loadedLevelName);
     }
 }
