@@ -748,8 +748,10 @@ public class GameControls : MonoBehaviour {
 	public void ShowRewardedVideoDialog(){
 	
 		// The flag is cleared so the Update fail check opens this dialog only once per loaded
-		// video.
+		// video. Each dialog counts from 5 and fails at its end, even after an earlier revive.
 		rewardedVideoLoaded = false;
+		rewardedVideoCompleted = false;
+		rewardedVideoTime.text = "5";
 		rewardedVideoDialog.SetActive (true);
 		StartCoroutine (RewardedVideoTimer (1));
 
@@ -785,10 +787,10 @@ public class GameControls : MonoBehaviour {
 
 		//Restoring original state of dialog
 		rewardedVideoTime.text = "5";
-		// The countdown text goes back to 5, so a later dialog counts from the start again.
 		rewardedVideoDialog.SetActive (false);
 
 		//Setting flag to later on not get into if checking level failings
+		//(the countdown runs on to -1 behind the closed dialog; the next dialog clears the flag)
 		rewardedVideoCompleted = true;
 
 

@@ -7,8 +7,8 @@ public class HrefManager : MonoBehaviour {
 
 	public List<HyperLinkDetails> hyperLinkDetails = new List<HyperLinkDetails>(); 
 
-	// Use this for initialization
-	void Start () 
+	// The listener is added each time the object is switched on, as OnDisable removes it
+	void OnEnable () 
 	{
 		this.gameObject.GetComponent<TextPic>().onHrefClick.AddListener(OnHrefClick);
 	}

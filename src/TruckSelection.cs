@@ -329,6 +329,7 @@ public class TruckSelection : MonoBehaviour
         if (int.Parse(GameObject.Find("CashBar").transform.GetChild(0).GetComponent<Text>().text) >= truckPrice)
         {
             dialog.transform.GetChild(0).GetComponent<Text>().text = "You have to pay " + truckPrice + " cash to\nunlock this truck.";
+            dialog.transform.GetChild(2).gameObject.SetActive(true);
         }
         else
         {

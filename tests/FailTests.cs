@@ -33,6 +33,16 @@ public class FailTests : Scene
         Assert.False (game.lifeDamage.activeSelf);
         Engine.Run (7);
         Assert.Equal (6, Application.loadedLevel);
+
+        // A second video ready: the next fail counts down from 5 again and then fails.
+        ConsoliAds.Instance.LoadRewarded (5);
+        Engine.Run (1.1f);
+        Crash (game.Truck, 6);
+        Engine.Frame ();
+        Assert.Equal ("5", Text (game.lifeDamage));
+        Engine.Run (7);
+        Assert.Equal ("LevelFail", PlayerPrefs.GetString ("GameOver"));
+        Assert.Equal (7, Application.loadedLevel);
     }
 
     // Resumed before or after the timer's next tick at 0:00, which cancels its repeat.

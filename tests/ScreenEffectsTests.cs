@@ -17,6 +17,12 @@ public class ScreenEffectsTests : Scene
         Engine.Frame ();
         credits.GetComponent<TextPic> ().Tap ("the band");
         Assert.Equal (new[] { "OpenURL https://example.com/band" }, Engine.records);
+
+        credits.SetActive (false);
+        credits.SetActive (true);
+        Engine.Frame ();
+        credits.GetComponent<TextPic> ().Tap ("our artist");
+        Assert.Equal ("OpenURL https://example.com/artist", Engine.records[1]);
     }
 
     [Fact]
