@@ -11,7 +11,7 @@ public class CollectItem : MonoBehaviour {
     public static int carrotCounter = 0;
     public static int totalCarrot = 0, carrotCash = 0;
     public static int cabbageCounter = 0;
-    public static int totalCabbage = 0, cabbabeCash = 0;
+    public static int totalCabbage = 0, cabbageCash = 0;
     public static int cornCounter = 0;
     public static int totalCorn = 0, cornCash = 0;
     public static int eggCounter = 0;
@@ -167,8 +167,8 @@ public class CollectItem : MonoBehaviour {
             stars.SetTrigger("Start");
 
             cabbageCounter++;
-            // Cabbage is worth 250 each. Its total goes into cabbabeCash, spelled as declared.
-            cabbabeCash = cabbageCounter * 250;
+            // Cabbage is worth 250 each.
+            cabbageCash = cabbageCounter * 250;
             
             GameObject.Find("ItemBar").transform.GetChild(0).GetComponent<Text>().text = cabbageCounter + " / " + totalCabbage;
             GameObject.Find("ItemBar").transform.GetChild(0).GetComponent<Animation>().Play();
@@ -464,7 +464,7 @@ public class CollectItem : MonoBehaviour {
 
         cabbageCounter = 0;
         totalCabbage = 0;
-        cabbabeCash = 0;
+        cabbageCash = 0;
 
         cornCounter = 0;
         totalCorn = 0;

@@ -70,7 +70,7 @@ public class DeliverItem : MonoBehaviour {
 
 		if (tag.Contains ("Cabbage")) 
 		{
-			CashCounter.earnedCash = CollectItem.cabbabeCash; 
+			CashCounter.earnedCash = CollectItem.cabbageCash; 
 		}
 
 		if (tag.Contains ("Corn")) 
