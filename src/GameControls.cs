@@ -499,12 +499,12 @@ public class GameControls : MonoBehaviour {
 
 		// The hint swaps between Finger1 and Finger2 every half second. It stops by itself once
 		// the finger is hidden or the sprite name matches neither.
-		if((finger.GetComponent<Image>().sprite).name.Contains("Finger1") && finger.activeSelf){
+		if(finger.GetComponent<Image>().sprite.name.Contains("Finger1") && finger.activeSelf){
 				
 			finger.GetComponent<Image>().sprite = Resources.Load<Sprite>("2D/GamePlay/Finger2");
 			StartCoroutine (ShowFingerAnimation(0.5f));
 
-		}else if((finger.GetComponent<Image>().sprite).name.Contains("Finger2") && finger.activeSelf){
+		}else if(finger.GetComponent<Image>().sprite.name.Contains("Finger2") && finger.activeSelf){
 				
 			finger.GetComponent<Image>().sprite = Resources.Load<Sprite>("2D/GamePlay/Finger1");
 			StartCoroutine (ShowFingerAnimation(0.5f));

@@ -61,8 +61,7 @@ public class TimeCounter : MonoBehaviour
     {
         ResetTruckStats(PlayerPrefs.GetInt("Truck"));
         timeText.text = TruckSelection.truckFuel.ToString() + ":00";
-        string myText = timeText.text;
-        string[] splitStr = myText.Split(':');
+        string[] splitStr = timeText.text.Split(':');
         minutesString = splitStr[0];
         secondsString = splitStr[1];
 
